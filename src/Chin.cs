@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Chin : MonoBehaviour {
+
+    public SpriteRenderer chin;
+	public SpriteRenderer goatee;
+	public Sprite[] goateeSprites;
+
+	public void setGoatee(Color facialHairColor, bool enabled){
+		goatee.enabled = enabled;
+		// A sprite is picked even when the goatee is disabled. With no sprites it becomes null.
+		goatee.sprite = sort ( goateeSprites );
+		goatee.color = facialHairColor;
+	}
+
+	private Sprite sort(Sprite[] spriteList){
+		Sprite spriteIndex = null;
+		if (spriteList!=null && spriteList.Length > 0) {
+			spriteIndex = spriteList [Random.Range (0, spriteList.Length)];
+		}
+		return spriteIndex;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Eye
+{
+	public Transform eyePivot;
+	public SpriteRenderer eyeOpen;
+	public SpriteRenderer eyeClose;
+	public SpriteRenderer eyebrow;
+}
