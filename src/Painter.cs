@@ -67,7 +67,7 @@ public class Painter : Singleton<Painter>
     {
         UpdateMargins();
         if(Input.GetMouseButtonDown(0)){
-            SoundEffectsPlayer.Instance.Play("sfx-pencil", forceNonLoop: true, augmentVolume: false, minPitch: .9f, maxPitch: 1.1f);
+            SoundEffectsPlayer.Instance.Play("sfx-pencil", false, false, .9f, 1.1f);
         }
         if (Input.GetMouseButton(0))
         {
