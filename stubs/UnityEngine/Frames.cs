@@ -25,6 +25,8 @@ namespace UnityEngine
                 if (go.transform.mParent == null && !go.mKeep) DestroyNow(go);
             Console.WriteLine("Scene " + index + " loaded");
             Scenes[index]();
+            // What the scene's Awakes destroy is gone before its first frame.
+            DestroyPending();
         }
 
         public static void Run(Vector3 mousePosition, bool leftButton, bool rightButton = false)

@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized) f.SetValue(to, CopyValue(f.GetValue(from), map));
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
         // References into the copied hierarchy go to the copies; [Serializable] classes are copied;
