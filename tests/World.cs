@@ -51,9 +51,9 @@ static class World
     public static ControlProgressManager.Progress Phase { get { return ControlProgressManager.Instance.mCurrentPhase; } }
 
     /// <summary>Scene 1, through the look and the pause, into the draw phase.</summary>
-    public static Painter ToDrawing(int seed = 1)
+    public static Painter ToDrawing()
     {
-        Load(1, seed);
+        Load(1);
         Run(430);
         Assert.Equal(ControlProgressManager.Progress.DrawPhase, Phase);
         return Painter.Instance;
