@@ -13,10 +13,10 @@ static class World
     public const float FrameLeft = 160, FrameRight = 400, FrameBottom = 132, FrameTop = 468;
     public const float Tools = 670, Finish = 540, BrushUp = 480, BrushDown = 420, Undo = 360, Clear = 300, Eraser = 240, Save = 180;
 
-    public static void Load(int scene, int seed = 1)
+    public static void Load(int scene)
     {
         Player.Register();
-        UnityEngine.Random.InitState(seed);
+        UnityEngine.Random.InitState(1);
         Frames.Load(scene);
     }
 
