@@ -153,7 +153,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string sPersistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "DefaultCompany", "Player");
+        static string sPersistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "DefaultCompany", "Player");
 
         /// <summary>A folder that exists; the stand-in lets tests point it elsewhere.</summary>
         public static string persistentDataPath
