@@ -154,7 +154,7 @@ public static class IEnumerableExtensions
 		int count = 0;
 		foreach(TSource item in collection)
 		{
-			if(item.Equals(element))
+			if(Equals(item, element))
 				count++;
 		}
 
@@ -274,7 +274,7 @@ public static class IEnumerableExtensions
 
 		foreach(TSource item in collection)
 		{
-			if(item.Equals(element))
+			if(Equals(item, element))
 				return true;
 		}
 
@@ -287,10 +287,7 @@ public static class IEnumerableExtensions
 		{
 			foreach(TSource element in elements)
 			{
-				// Equals is called on the collection item, so a null item throws
-				// NullReferenceException; the same holds in Count, Contains, IndexOf and
-				// SequenceEqual.
-				if(item.Equals(element))
+				if(Equals(item, element))
 					return true;
 			}
 		}
@@ -398,7 +395,7 @@ public static class IEnumerableExtensions
 		{
 			foreach(TInner innerItem in inner)
 			{
-				if(outerSelector(outerItem).Equals(innerSelector(innerItem)))
+				if(Equals(outerSelector(outerItem), innerSelector(innerItem)))
 					yield return resultSelector(outerItem, innerItem);
 			}
 		}
@@ -685,7 +682,7 @@ public static class IEnumerableExtensions
 				// lengths show up as firstMoved != secondMoved.
 				while((firstMoved = firstEnumerator.MoveNext()) & (secondMoved = secondEnumerator.MoveNext()))
 				{
-					if(!firstEnumerator.Current.Equals(secondEnumerator.Current))
+					if(!Equals(firstEnumerator.Current, secondEnumerator.Current))
 						return false;
 				}
 				return firstMoved == secondMoved;
@@ -698,7 +695,7 @@ public static class IEnumerableExtensions
 		int index = 0;
 		foreach(TSource item in collection)
 		{
-			if(item.Equals(element))
+			if(Equals(item, element))
 				return index;
 			index++;
 		}

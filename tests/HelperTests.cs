@@ -87,5 +87,11 @@ public class HelperTests
         Assert.False(numbers.SequenceEqual(new[] { 3, 1 }));
         Assert.False(numbers.OneAndOnlyOne(n => n < 3));
         Assert.Equal("b", new[] { "aa", "b", "c" }.Lowest(s => s.Length));
+        string[] names = { null, "b" };
+        Assert.True(names.Skip(0).Contains("b") && names.ConstainsAny(new[] { "b" }));
+        Assert.Equal(1, names.Count("b"));
+        Assert.Equal(1, names.IndexOf("b"));
+        Assert.True(names.SequenceEqual(new string[] { null, "b" }));
+        Assert.Equal(2, names.Join(names, s => s, s => s, (a, b) => a).Count());
     }
 }
