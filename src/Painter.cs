@@ -207,7 +207,8 @@ public class Painter : Singleton<Painter>
     public void SetColor( int l )
     {
         // l indexes allColors directly and is not range checked.
-        currentBrushColor = allColors[ l ];
+        BrushColor = allColors[ l ];
+        currentBrushColor = BrushColor;
     }
 
     public void ToggleEraser()
@@ -221,7 +222,6 @@ public class Painter : Singleton<Painter>
         else
         {
             EraserText.text = "Eraser OFF";
-            // Turning the eraser off returns to BrushColor, not to a colour picked with SetColor.
             currentBrushColor = BrushColor;
         }
     }

@@ -55,12 +55,12 @@ public class PainterTests
         World.Click(World.Tools, World.Eraser);
         Assert.Equal("Eraser OFF", painter.EraserText.text);
         World.Stroke(300, 300);
-        Assert.Equal(painter.BrushColor, World.At(canvas, 300, 300));
+        Assert.Equal(Color.red, World.At(canvas, 300, 300));
         // Undo goes back to the snapshot taken by the click that began the last stroke.
         World.Stroke(250, 400, 260, 400);
         World.Click(World.Tools, World.Undo);
         Assert.Equal(White, World.At(canvas, 250, 400));
-        Assert.Equal(painter.BrushColor, World.At(canvas, 300, 300));
+        Assert.Equal(Color.red, World.At(canvas, 300, 300));
         World.Click(World.Tools, World.Clear);
         Assert.Equal(White, World.At(canvas, 300, 300));
     }
