@@ -13,11 +13,9 @@ public class GameManager : MonoBehaviour {
     // Start is called before the first frame update
     void Start() {
 		var newObj = DarkTonic.CoreGameKit.PoolBoss.Spawn(facePrefab, facePivot.position, Quaternion.identity, facePivot);
-		// These run before the null check, so a failed spawn throws here.
-		newObj.localScale = Vector3.one;
-		newObj.localPosition = Vector3.zero;
-
 		if(newObj != null) {
+			newObj.localScale = Vector3.one;
+			newObj.localPosition = Vector3.zero;
 			currentFace = newObj.GetComponent<Face>();
 			if(currentFace != null) {
         		currentFace.makeRandomHead();
@@ -26,10 +24,9 @@ public class GameManager : MonoBehaviour {
 
 		for(int i = 0; i < pivotList.Length; i++) {
 				newObj = DarkTonic.CoreGameKit.PoolBoss.Spawn(facePrefab, pivotList[i].position, Quaternion.identity, pivotList[i]);
-				newObj.localScale = Vector3.one;
-				newObj.localPosition = Vector3.zero;
-
 				if(newObj != null) {
+					newObj.localScale = Vector3.one;
+					newObj.localPosition = Vector3.zero;
 					Face otherFace = newObj.GetComponent<Face>();
 					if(otherFace != null) {
 						// Other faces are built against currentFace, so the target must be spawned
