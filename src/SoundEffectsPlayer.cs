@@ -250,8 +250,10 @@ public class SoundEffectsPlayer : MonoBehaviour
         {
             RunAssertions(key);
 
-            // Only source 0 is stopped, so the extra sources of a limited sound keep playing.
-            mAudioSources[key][0].Stop();
+            mAudioSources[key].ForEach(source =>
+            {
+                source.Stop();
+            });
         }
     }
 
