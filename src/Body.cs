@@ -28,10 +28,10 @@ public class Body : MonoBehaviour {
 	/// Returns null when the array is null or empty.
 	/// </summary>
 	private Sprite sort(Sprite[] spriteList){
-		Sprite spriteIndex = null;
+		Sprite result = null;
 		if (spriteList!=null && spriteList.Length > 0) {
-			spriteIndex = spriteList [Random.Range (0, spriteList.Length)];
+			result = spriteList [Random.Range (0, spriteList.Length)];
 		}
-		return spriteIndex;
+		return result;
 	}
 }
