@@ -56,11 +56,7 @@ public class SoundEffectsPlayer : MonoBehaviour
     {
         mStopAllOnPlay = initData.StopAllOnPlay;
         UnityEngine.Object[] soundEffects = Resources.LoadAll(DIR);
-        AudioClip[] audioClips = soundEffects.Select((obj) =>
-        {
-            AudioClip clip = obj as AudioClip;
-            return clip;
-        }).ToArray();
+        AudioClip[] audioClips = soundEffects.Select((obj) => obj as AudioClip).ToArray();
 
         audioClips.ForEach((clip) =>
         {
