@@ -98,7 +98,7 @@ public class ButtonGeneral : MonoBehaviour, IInteragable {
 				if (button.gameObject.transform.childCount == 0) {
 					button.localScale = button.localScale / mPercentScale;
 					if (button.GetComponent<Image>()) {
-						button.GetComponent<Image>().color = new Color(1, 1, 1);
+						button.GetComponent<Image>().color = Color.white;
 					} else if (button.GetComponent<Text>()) {
 						button.GetComponent<Text>().color = mTextColor;
 					}
@@ -120,7 +120,7 @@ public class ButtonGeneral : MonoBehaviour, IInteragable {
 				if (button.gameObject.transform.childCount == 0) {
 					button.localScale = button.localScale / mPercentScale;
 					if (button.GetComponent<Image>()) {
-						button.GetComponent<Image>().color = new Color(1, 1, 1);
+						button.GetComponent<Image>().color = Color.white;
 					} else if (button.GetComponent<Text>()) {
 						button.GetComponent<Text>().color = mTextColor;
 					}
